@@ -158,25 +158,26 @@ public class Komunikacija : MonoBehaviour{
 	
 	
 	  /// <summary>
-	  /// The argument from the native side is ignored. Only the event name is passed on to Glavni.
+	  /// The argument from the native side is ignored. Kupljen1..3 are the three locked characters,
+	  /// which GlavnaBiranje unlocks with Kupljen2..4.
 	  /// </summary>
 	  public void Kupljen1(string pom){
-				
-				Glavni.SendMessage("Kupljen1");
-			
-
-			}
-
-	  public void Kupljen2(string pom){
 				
 				Glavni.SendMessage("Kupljen2");
 			
 
 			}
 
-	  public void Kupljen3(string pom){
+	  public void Kupljen2(string pom){
 				
 				Glavni.SendMessage("Kupljen3");
+			
+
+			}
+
+	  public void Kupljen3(string pom){
+				
+				Glavni.SendMessage("Kupljen4");
 			
 
 			}

@@ -470,6 +470,7 @@ public class ZadnjiEkran : MonoBehaviour
 		byte[] bytes = newTex.EncodeToPNG ();
 
 		string path = Application.persistentDataPath + folderName + "/Photo0" + brojka.ToString()+".png";
+		File.WriteAllBytes(path, bytes);
 
 		// Share, wallpaper and save-to-gallery all send this path.
 		masterPath = path;
