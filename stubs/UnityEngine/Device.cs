@@ -135,3 +135,42 @@ namespace UnityEngine.UI
         }
     }
 }
+
+namespace UnityEngine.UI
+{
+    /// <summary>Drags its horizontal scrollbar with the pointer pressed inside its view, as the engine's scroll view does.</summary>
+    public class ScrollRect : MonoBehaviour
+    {
+        public Scrollbar horizontalScrollbar;
+        /// <summary>The view's size in world units around the object, and how many pixels a drag takes to run the scrollbar from 0 to 1.</summary>
+        public Vector2 viewSize = new Vector2(1, 1);
+        public float contentWidth = 720f;
+        bool dragging;
+        float startX, startValue;
+
+        void Update()
+        {
+            if (Input.GetMouseButtonDown(0) && Reachable())
+            {
+                Vector3 p = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
+                dragging = System.Math.Abs(p.x) <= viewSize.x / 2 && System.Math.Abs(p.y) <= viewSize.y / 2;
+                startX = Input.mousePosition.x;
+                startValue = horizontalScrollbar.value;
+            }
+            if (dragging && (Input.GetMouseButton(0) || Input.GetMouseButtonUp(0)))
+                horizontalScrollbar.value = startValue - (Input.mousePosition.x - startX) / contentWidth;
+            if (Input.GetMouseButtonUp(0)) dragging = false;
+        }
+
+        /// <summary>The pointer reaches the view only while the raycasters of its canvases are on.</summary>
+        bool Reachable()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                var raycaster = t.GetComponent<GraphicRaycaster>();
+                if (raycaster != null && !raycaster.enabled) return false;
+            }
+            return true;
+        }
+    }
+}

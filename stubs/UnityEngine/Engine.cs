@@ -42,7 +42,8 @@ namespace UnityEngine
 
         internal static void Print(string line) => output.WriteLine(line);
 
-        internal static IEnumerable<GameObject> AllObjects()
+        /// <summary>Every object of the loaded scenes, active or not, parents before their children.</summary>
+        public static IEnumerable<GameObject> AllObjects()
         {
             var stack = new Stack<Transform>(roots.ToList().Select(r => r.transform).Reverse());
             while (stack.Count > 0)

@@ -16,7 +16,8 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        string nameValue;
+        public virtual string name { get => nameValue; set => nameValue = value; }
         internal bool destroyed;
 
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
@@ -166,6 +167,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -233,6 +235,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
