@@ -31,7 +31,9 @@ public class GamePlayer
     /// <summary>Runs one command; false for one it does not know or an object it can't find.</summary>
     public bool Execute(string line)
     {
-        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        // A path with a space in it ("Main Camera") is written in double quotes.
+        string[] words = System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|\\S+")
+            .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
         if (words.Length == 0 || words[0].StartsWith("#")) return true;
         try
         {

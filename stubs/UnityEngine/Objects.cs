@@ -148,6 +148,8 @@ namespace UnityEngine
             // A component whose class has no parameterless constructor (IgraPodaci) is made as the engine makes it, without one.
             var c = (Component)(ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(type));
             c.gameObject = this;
+            if (ctor == null && c is Behaviour behaviour) behaviour.enabled = true;
+            if (c is MonoBehaviour script && script.coroutines == null) script.coroutines = new List<Coroutine>();
             components.Add(c);
             if (c is MonoBehaviour mb && activeInHierarchy && !Engine.loading)
             {
