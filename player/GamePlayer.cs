@@ -136,8 +136,15 @@ public class GamePlayer
                 .OrderBy(x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(System.Collections.IEnumerator) ? 1 : 0).FirstOrDefault();
             if (m == null) continue;
             object[] args = m.GetParameters().Select(p => Convert(arg, p.ParameterType)).ToArray();
-            object result = m.Invoke(target, args);
-            if (result is System.Collections.IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
+            try
+            {
+                object result = m.Invoke(target, args);
+                if (result is System.Collections.IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
             return true;
         }
         Say("no " + method + " on " + path);

@@ -320,7 +320,16 @@ namespace UnityEngine
             }
             var co = new Coroutine(this, routine, methodName);
             coroutines.Add(co);
-            if (!co.Step()) coroutines.Remove(co);
+            try
+            {
+                if (!co.Step()) coroutines.Remove(co);
+            }
+            catch (Exception e)
+            {
+                // As the engine, an exception in a coroutine is logged and ends only that coroutine.
+                coroutines.Remove(co);
+                Debug.LogException(e);
+            }
             return co;
         }
 
