@@ -183,7 +183,7 @@ public class GamePlayer
         return true;
     }
 
-    static string Sprite(Sprite s) => s == null ? "none" : s.name + (s.resourcePath != null ? " (" + s.resourcePath + ")" : "");
+    static string Sprite(Sprite s) => s == null ? "none" : $"{s.name} {s.rect.width}x{s.rect.height}" + (s.resourcePath != null ? " (" + s.resourcePath + ")" : "");
 
     static string State(Component c)
     {
