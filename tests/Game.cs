@@ -33,15 +33,15 @@ public sealed class Game : IDisposable
         throw new DirectoryNotFoundException("src/Resources");
     }
 
-    /// <summary>The game's statics back to their first values, as in a new process.</summary>
+    static readonly Dictionary<FieldInfo, object> firstValues = typeof(GlavnaBiranje).Assembly.GetTypes()
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+
+    /// <summary>The game's statics back to their first values, as in a new process; collections start empty again.</summary>
     static void ResetStatics()
     {
-        foreach (Type type in typeof(GlavnaBiranje).Assembly.GetTypes())
-        {
-            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
-        }
+        foreach (var (field, value) in firstValues)
+            field.SetValue(null, value is System.Collections.ICollection ? Activator.CreateInstance(field.FieldType) : value);
     }
 
     public string Log => output.ToString();
