@@ -1344,7 +1344,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 					GameObject.Find(textpath).GetComponent<RectTransform> ().localPosition = new Vector3 (0f, 50f, 0f);
 					GameObject.Find(textpath).GetComponent<Text>().fontSize = 35;
 
-					GameObject.Find(watchDugme).SetActive (true);
+					pitalicaVideo.transform.Find ("Canvas/Zatamni/Image/Watch").gameObject.SetActive (true);
 				} else {
 					GameObject.Find(textpath).GetComponent<Text>().text = "L O C K E D !";
 
@@ -1387,7 +1387,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 					GameObject.Find (textpath).GetComponent<Text> ().fontSize = 35;
 
 
-					GameObject.Find (watchDugme).SetActive (true);
+					pitalicaVideo.transform.Find ("Canvas/Zatamni/Image/Watch").gameObject.SetActive (true);
 
 
 
@@ -1433,7 +1433,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 					GameObject.Find (textpath).GetComponent<RectTransform> ().localPosition = new Vector3 (0f, 50f, 0f);
 					GameObject.Find (textpath).GetComponent<Text> ().fontSize = 35;
 
-					GameObject.Find (watchDugme).SetActive (true);
+					pitalicaVideo.transform.Find ("Canvas/Zatamni/Image/Watch").gameObject.SetActive (true);
 			} else {
 					GameObject.Find (textpath).GetComponent<Text> ().text = "L O C K E D !";
 
