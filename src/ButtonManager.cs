@@ -1253,6 +1253,7 @@ public class ButtonManager : MonoBehaviour {
                 Adtools_3.ShowBanner();
                 voice.PlaySoundKlik();
                 Camera.main.transform.localPosition = new Vector3(Camera.main.transform.localPosition.x, 0f, Camera.main.transform.localPosition.z);
+                StartCoroutine(ButtonsColliderState(true));
                 aboutDialog.SetActive(false);
                 break;
             case "btnFinish": //za slikanje, kada je gotov i ispunio objekat
