@@ -34,10 +34,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (!obj) return;
-            if (obj is GameObject go) go.DestroyNow();
-            else if (obj is Component c) c.gameObject.RemoveComponent(c);
-            else obj.destroyed = true;
+            if (obj is GameObject go && go) go.DestroyNow();
         }
 
         public static void DontDestroyOnLoad(Object obj)
@@ -58,8 +55,6 @@ namespace UnityEngine
             return original is Component ? (Object)map[original] : copy;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
         static void RemapFields(object target, Dictionary<object, object> map)
         {
             for (Type t = target.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
@@ -77,8 +72,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool keptOnLoad;
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -160,13 +153,6 @@ namespace UnityEngine
             return c;
         }
 
-        internal void RemoveComponent(Component c)
-        {
-            if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); if (mb.enabled && activeInHierarchy) mb.Invoke("OnDisable"); }
-            components.Remove(c);
-            c.destroyed = true;
-        }
-
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
@@ -238,10 +224,8 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
@@ -418,7 +402,6 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles
         {
-            get => localRotation.eulerAngles;
             set => localRotation = Quaternion.Euler(value);
         }
 

@@ -86,7 +86,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Transform transform => collider.transform;
         public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public static class Physics
@@ -106,7 +105,7 @@ namespace UnityEngine
             foreach (var go in Engine.AllObjects().Where(g => g.activeInHierarchy))
                 foreach (var box in go.components.OfType<BoxCollider>())
                     if (box.enabled && Intersect(ray, box.WorldBounds, out float d) && d <= maxDistance)
-                        hits.Add(new RaycastHit { collider = box, distance = d, point = ray.origin + ray.direction * d });
+                        hits.Add(new RaycastHit { collider = box, distance = d });
             return hits.OrderBy(h => h.distance);
         }
 
