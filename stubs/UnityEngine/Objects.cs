@@ -103,13 +103,15 @@ namespace UnityEngine
         internal void Activated()
         {
             if (Engine.loading) return;
-            foreach (var mb in components.OfType<MonoBehaviour>().ToList())
-            {
-                if (!mb.awoken) { mb.awoken = true; mb.Invoke("Awake"); }
-                if (mb.enabled && activeInHierarchy) mb.Invoke("OnEnable");
-            }
+            foreach (var mb in components.OfType<MonoBehaviour>().ToList()) Wake(mb);
             foreach (var child in transform.children.ToList())
                 if (child.gameObject.activeSelfValue) child.gameObject.Activated();
+        }
+
+        static void Wake(MonoBehaviour mb)
+        {
+            if (!mb.awoken) { mb.awoken = true; mb.Invoke("Awake"); }
+            if (mb.enabled && mb.gameObject.activeInHierarchy) mb.Invoke("OnEnable");
         }
 
         internal void Deactivated()
@@ -126,6 +128,7 @@ namespace UnityEngine
         internal void DestroyNow()
         {
             if (activeInHierarchy) Deactivated();
+            activeSelfValue = false;
             foreach (var child in transform.children.ToList()) child.gameObject.DestroyNow();
             foreach (var c in components) c.destroyed = true;
             destroyed = true;
@@ -144,12 +147,7 @@ namespace UnityEngine
             if (ctor == null && c is Behaviour behaviour) behaviour.enabled = true;
             if (c is MonoBehaviour script && script.coroutines == null) script.coroutines = new List<Coroutine>();
             components.Add(c);
-            if (c is MonoBehaviour mb && activeInHierarchy && !Engine.loading)
-            {
-                mb.awoken = true;
-                mb.Invoke("Awake");
-                if (mb.enabled) mb.Invoke("OnEnable");
-            }
+            if (c is MonoBehaviour mb && activeInHierarchy && !Engine.loading) Wake(mb);
             return c;
         }
 
