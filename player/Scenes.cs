@@ -91,16 +91,11 @@ static class Scenes
         glavna.allButtons = B.Obj("Canvas/Buttons");
         glavna.swapCollider = B.Btn("Canvas/Buttons/SliderArea", new Vector3(0, -3, 1), new Vector3(15, 4, 0.1f)).transform;
         B.Btn("Canvas/Buttons/btnSettings");
-        B.Btn("Canvas/Buttons/DugmiciDesno/btnMusic");
-        B.Animator("Canvas/Buttons/DugmiciDesno/btnMusic", "trigger", "btnMusic_levo", "triggerDesno", "btnMusic_desno");
-        glavna.musicON = B.Btn("Canvas/Buttons/DugmiciDesno/btnMusic/btnMusicON");
-        glavna.musicOFF = B.Btn("Canvas/Buttons/DugmiciDesno/btnMusic/btnMusicOFF");
-        B.Btn("Canvas/Buttons/DugmiciDesno/btnSound");
-        B.Animator("Canvas/Buttons/DugmiciDesno/btnSound", "trigger", "btnSound_levo", "triggerDesno", "btnSound_desno");
-        glavna.soundON = B.Btn("Canvas/Buttons/DugmiciDesno/btnSound/btnSoundON");
-        glavna.soundOFF = B.Btn("Canvas/Buttons/DugmiciDesno/btnSound/btnSoundOFF");
-        B.Btn("Canvas/Buttons/DugmiciDesno/btnAbout");
-        B.Animator("Canvas/Buttons/DugmiciDesno/btnAbout", "trigger", "btnAbout_levo", "triggerDesno", "btnAbout_desno");
+        SideButtons("Canvas/Buttons/DugmiciDesno");
+        glavna.musicON = B.Obj("Canvas/Buttons/DugmiciDesno/btnMusic/btnMusicON");
+        glavna.musicOFF = B.Obj("Canvas/Buttons/DugmiciDesno/btnMusic/btnMusicOFF");
+        glavna.soundON = B.Obj("Canvas/Buttons/DugmiciDesno/btnSound/btnSoundON");
+        glavna.soundOFF = B.Obj("Canvas/Buttons/DugmiciDesno/btnSound/btnSoundOFF");
         B.Btn("Canvas/Buttons/btnSoundSettings");
         B.Btn("Canvas/Buttons/btnShare");
         B.Btn("Canvas/Buttons/btnRateMain");
@@ -125,6 +120,20 @@ static class Scenes
         B.Add<Text>("PitalicaVideo/Canvas/Zatamni/Image/WatchText");
         glavna.pitalicaVideo.SetActive(false);
         glavna.moreGames = MoreGames(flurry.gameObject);
+    }
+
+    /// <summary>The side buttons that settings slides out: music and sound, each with its on and off icon, and about.</summary>
+    static void SideButtons(string desno)
+    {
+        foreach (string name in new[] { "Music", "Sound", "About" })
+        {
+            string path = desno + "/btn" + name;
+            B.Btn(path);
+            B.Animator(path, "trigger", "btn" + name + "_levo", "triggerDesno", "btn" + name + "_desno");
+            if (name == "About") continue;
+            B.Btn(path + "/btn" + name + "ON");
+            B.Btn(path + "/btn" + name + "OFF");
+        }
     }
 
     static GameObject Dialog(string path)
@@ -235,14 +244,9 @@ static class Scenes
         B.Animator("MainScena/Loading", "otvori", "otvorena", "zatvori", "zatvorena");
         B.Obj("MainScena/ZatamniGlavni", false);
         const string desno = "MainScena/Buttons/DugmiciDesno";
-        B.Btn(desno + "/btnMusic");
-        B.Animator(desno + "/btnMusic", "trigger", "btnMusic_levo", "triggerDesno", "btnMusic_desno");
-        GameObject musicON = B.Btn(desno + "/btnMusic/btnMusicON"), musicOFF = B.Btn(desno + "/btnMusic/btnMusicOFF");
-        B.Btn(desno + "/btnSound");
-        B.Animator(desno + "/btnSound", "trigger", "btnSound_levo", "triggerDesno", "btnSound_desno");
-        GameObject soundON = B.Btn(desno + "/btnSound/btnSoundON"), soundOFF = B.Btn(desno + "/btnSound/btnSoundOFF");
-        B.Btn(desno + "/btnAbout");
-        B.Animator(desno + "/btnAbout", "trigger", "btnAbout_levo", "triggerDesno", "btnAbout_desno");
+        SideButtons(desno);
+        GameObject musicON = B.Obj(desno + "/btnMusic/btnMusicON"), musicOFF = B.Obj(desno + "/btnMusic/btnMusicOFF");
+        GameObject soundON = B.Obj(desno + "/btnSound/btnSoundON"), soundOFF = B.Obj(desno + "/btnSound/btnSoundOFF");
         musicOFF.SetActive(false);
         soundOFF.SetActive(false);
         B.Btn("MainScena/Buttons/btnSettings").AddComponent<PoravnajLevoGore>();

@@ -116,15 +116,7 @@ namespace UnityEngine
                     if (!mb.coroutines.Contains(co) || (!endOfFrameOnly && co.resumedFrame == Time.frameCount)) continue;
                     if ((co.waitingFor is WaitForEndOfFrame) != endOfFrameOnly || !Ready(co.waitingFor)) continue;
                     co.resumedFrame = Time.frameCount;
-                    try
-                    {
-                        if (!co.Step()) mb.coroutines.Remove(co);
-                    }
-                    catch (Exception e)
-                    {
-                        mb.coroutines.Remove(co);
-                        Debug.LogException(e);
-                    }
+                    mb.Resume(co);
                 }
         }
 

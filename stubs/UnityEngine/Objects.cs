@@ -302,17 +302,22 @@ namespace UnityEngine
             }
             var co = new Coroutine(this, routine, methodName);
             coroutines.Add(co);
+            Resume(co);
+            return co;
+        }
+
+        /// <summary>Runs a coroutine to its next yield; as the engine, an exception in it is logged and ends only that coroutine.</summary>
+        internal void Resume(Coroutine co)
+        {
             try
             {
                 if (!co.Step()) coroutines.Remove(co);
             }
             catch (Exception e)
             {
-                // As the engine, an exception in a coroutine is logged and ends only that coroutine.
                 coroutines.Remove(co);
                 Debug.LogException(e);
             }
-            return co;
         }
 
         public void StopCoroutine(string methodName) => coroutines.RemoveAll(c => c.methodName == methodName);
