@@ -297,6 +297,8 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 
                 scroll.value = 0;
 
+                StartCoroutine(IntroduceDinah());
+
                 charactersCollider.enabled = true;
             }
         }
@@ -1493,6 +1495,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
         if (v >= 0 && v < 0.15 && test1)
         {
             soundHome.StopIntroduceCharacter2();
+            StartCoroutine(IntroduceDinah());
 
             
             test1 = false;
@@ -1516,6 +1519,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
         {
             soundHome.StopIntroduceCharacter3();
             soundHome.StopIntroduceCharacter1();
+            StartCoroutine(IntroduceAria());
 
             
             test2 = false;
@@ -1539,6 +1543,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
         {
             soundHome.StopIntroduceCharacter2();
 			soundHome.StopIntroduceCharacter4();
+            StartCoroutine(IntroducePhilip());
 
             test3 = false;
             test2 = true;
@@ -1560,6 +1565,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
         else if (v > 0.8 && v <= 1 && test4)
         {
 			soundHome.StopIntroduceCharacter3();
+            StartCoroutine(IntroduceCharacter4());
 
             test4 = false;
             test3 = true;

@@ -95,14 +95,15 @@ public class MenuTests
     public void SwipeSnapsOnlyNearAStopAndTheStopSilencesItsNeighbours()
     {
         using var game = new Game();
-        game.ToMenu().Do("call Sound PlayIntroduceDinah", "call Sound PlayIntroduceAria", "call Sound PlayIntroducePhilip", "call Sound PlayIntroduceCharacter4");
+        game.ToMenu();
+        Assert.Equal("introduceDinah", Voice(game, 1).clip.name);
         game.Do("drag SliderArea -150 0", "wait 0.3");
         Assert.Equal(150f / 720, Value(game), 3);
         Assert.True(Voice(game, 1).isPlaying);
         game.Do("drag SliderArea -105 0", "wait 0.3");
         Assert.Equal(0.33f, Value(game));
         Assert.True(Dot(game, 2));
-        Assert.Equal(new[] { false, true, false, true }, Enumerable.Range(1, 4).Select(i => Voice(game, i).isPlaying));
+        Assert.Equal(new[] { false, true, false, false }, Enumerable.Range(1, 4).Select(i => Voice(game, i).isPlaying));
     }
 
     [Fact] // job 5
@@ -213,15 +214,15 @@ public class MenuTests
         Assert.True(game.Active(Side + "btnSound/btnSoundOFF"));
         Assert.Equal(0f, Voice(game, 1).volume);
         Assert.False(game.Get<AudioSource>("Sound/Click").enabled);
-        game.Do("call Sound PlayIntroduceAria", "call Sound PlayClickSound");
+        game.Do("call Glavni BtnK2 " + Scroll, "call Sound PlayClickSound");
         Assert.Equal("introduceAria", Voice(game, 2).clip.name);
         Assert.False(Voice(game, 2).isPlaying);
         Assert.Equal(0, game.Get<AudioSource>("Sound/Click").timesPlayed);
-        game.Do("tap btnSoundOFF", "call Sound PlayIntroduceAria", "call Sound PlayClickSound");
-        Assert.True(Voice(game, 2).isPlaying);
+        game.Do("tap btnSoundOFF", "call Glavni BtnK3 " + Scroll, "call Sound PlayClickSound");
+        Assert.True(Voice(game, 3).isPlaying);
         Assert.Equal(1, game.Get<AudioSource>("Sound/Click").timesPlayed);
-        game.Do("call Sound StopIntroduceCharacter2");
-        Assert.False(Voice(game, 2).isPlaying);
+        game.Do("call Glavni BtnK4 " + Scroll);
+        Assert.Equal(new[] { false, false, false, true }, Enumerable.Range(1, 4).Select(i => Voice(game, i).isPlaying));
     }
 
     [Fact] // job 8
@@ -272,19 +273,20 @@ public class MenuTests
     }
 
     [Fact] // job 8
-    public void RateDialogOpensOnlyAtTheThirdLaunchAndRatingClosesIt()
+    public void RateDialogOpensOnlyAtTheThirdLaunchAfterDinahsIntroductionAndRatingClosesIt()
     {
-        const string intro = "call Glavni StartCoroutine IntroduceDinah";
-        using (var fourth = new Game())
+        using (var second = new Game())
         {
-            PlayerPrefs.SetInt("brUlaza", 3);
-            fourth.ToMenu().Do(intro, "wait 1.8");
-            Assert.False(fourth.Active("RateDialog"));
-            Assert.Equal(4, PlayerPrefs.GetInt("brUlaza"));
+            PlayerPrefs.SetInt("brUlaza", 1);
+            second.ToMenu().Do("wait 1.8");
+            Assert.False(second.Active("RateDialog"));
+            Assert.Equal(2, PlayerPrefs.GetInt("brUlaza"));
         }
         using var game = new Game();
         PlayerPrefs.SetInt("brUlaza", 2);
-        game.ToMenu().Do(intro, "wait 1.8");
+        game.ToMenu();
+        Assert.False(game.Active("RateDialog"));
+        game.Do("wait 1.8");
         Assert.True(game.Active("RateDialog"));
         Assert.Equal(4, PlayerPrefs.GetInt("brUlaza"));
         Assert.False(CharTaps(game));
