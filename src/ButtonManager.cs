@@ -1023,6 +1023,7 @@ public class ButtonManager : MonoBehaviour {
     /// </summary>
     public void DressUpCharacter(int brOdece, bool firstClick) {
         dressUpTeksture[redBrojLika].PromeniOdecu(redBrojLika, komadOdece, brOdece, false);
+        PlayEfects(1);
 
         buttonKomunikacija.SendMessage("ButtonClick", "Scenaplay***elem" + komadOdece.ToString() + brOdece.ToString());
     }
@@ -1115,15 +1116,19 @@ public class ButtonManager : MonoBehaviour {
                 buttonKomunikacija.SendMessage("ButtonClick", "Scenaplay***btnLoadPhoto");
                 break;
             case "Character1":
+                StartCoroutine(DinahTalk());
                 buttonKomunikacija.SendMessage("ButtonClick", "Scenaplay***Character1");
                 break;
             case "Character2":
+                StartCoroutine(AriaTalk());
                 buttonKomunikacija.SendMessage("ButtonClick", "Scenaplay***Character2");
                 break;
             case "Character3":
+                StartCoroutine(PhilipTalk());
                 buttonKomunikacija.SendMessage("ButtonClick", "Scenaplay***Character3");
                 break;
             case "Character4":
+                StartCoroutine(Character4Talk());
                 buttonKomunikacija.SendMessage("ButtonClick", "Scenaplay***Character4");
                 break;
             case "btnRate":

@@ -77,11 +77,13 @@ public class PlayTests
     }
 
     [Fact] // 11
-    public void ElementClickPutsNextItemOnCharacterAndReportsIt()
+    public void ElementClickPutsNextItemOnCharacterPlaysTheEffectThereAndReportsIt()
     {
         using var game = new Game();
         game.ToPlay(0).Do("call Skripta onBtnCategoryClick 0", "call Skripta onBtnElemClick 2");
         Assert.Equal("Odeca/Dinah/Haljine/3", Res(game, "Scena1/Character1/Haljine"));
+        Assert.Equal(new Vector3(0.24f, 1.45f), game.Obj("/Efekat").transform.position);
+        Assert.True(game.Get<ParticleSystem>("/Efekat").isPlaying);
         Assert.Contains("callFlurry(\"Scenaplay***elem03\")", game.Android);
         game.Do("call Skripta onBtnCategoryClick 9", "call Skripta onBtnElemClick 4", "wait 0.1");
         Assert.StartsWith("Odeca/Dinah/Kosa/5/", Res(game, "Scena1/Character1/Kosa"));
@@ -202,6 +204,19 @@ public class PlayTests
         Assert.Equal(0, ButtonManager.buttonsDole);
         game.Do("wait 2.1");
         Assert.Equal("ScenaMain", Application.loadedLevelName);
+    }
+
+    [Fact] // 15
+    public void TapOnTheCharacterMakesHerTalkOnlyWithSoundOn()
+    {
+        using var game = new Game();
+        PlayerPrefs.SetInt("sound", 1);
+        var voice = game.ToPlay(0).Do("tap Character1").Get<AudioSource>("Scena1/Character1");
+        Assert.True(voice.isPlaying);
+        Assert.Contains("callFlurry(\"Scenaplay***Character1\")", game.Android);
+        PlayerPrefs.SetInt("sound", 0);
+        game.Do("wait 2.1", "tap Character1");
+        Assert.Equal(1, voice.timesPlayed);
     }
 
     [Fact] // 15
