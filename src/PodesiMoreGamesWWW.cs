@@ -277,11 +277,10 @@ public class PodesiMoreGamesWWW : MonoBehaviour
                 slika.transform.Find("slika").GetComponent<SpriteRenderer>().sprite = dugme2;
                 bx.center = dugme2.bounds.center;
                 bx.size = dugme2.bounds.size;
-                // The counter only advances when an image loads. A failed image therefore leaves
-                // the next banner with the same name.
-                br_banner++;
             }
             catch { }
+            // The counter advances for every banner, so a failed image keeps its own name.
+            br_banner++;
             kolona++;
             red++;
         }

@@ -86,7 +86,7 @@ public class MoreGamesTests
     public void AnImagePathOutsideTheCacheIsNeitherDownloadedNorShown()
     {
         string dir = Temp(), server = Path.Combine(dir, "srv"), good = Path.Combine(Game.Root, "stubs", "moregames", "game1.png");
-        string url = Folder(server, "<draleTec>" + Igra("Good", "good.png") + Igra("Evil", "../evil.png") + "</draleTec>");
+        string url = Folder(server, "<draleTec>" + Igra("Evil", "../evil.png") + Igra("Good", "good.png") + "</draleTec>");
         File.Copy(good, Path.Combine(server, "good.png"));
         File.Copy(good, Path.Combine(dir, "evil.png"));
         using var game = new Game(url);
@@ -100,6 +100,8 @@ public class MoreGamesTests
             .ToDictionary(t => t.GetComponent<IgraPodaci>().Naziv, t => t.Find("slika").GetComponent<SpriteRenderer>().sprite);
         Assert.NotNull(banners["Good"]);
         Assert.Null(banners["Evil"]);
+        game.Do("tap 5"); // the banner after the one without a picture has a name of its own
+        Assert.Equal(new[] { "https://example.com/Good" }, game.Opened);
         Directory.Delete(dir, true);
     }
 
