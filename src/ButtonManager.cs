@@ -201,6 +201,7 @@ public class ButtonManager : MonoBehaviour {
                 Adtools_3.ShowBanner();
                 moreGamesDialog.SetActive(false);
                 buttonsCategories.SetActive(true);
+                StartCoroutine(ButtonsColliderState(true));
             } else if (aboutDialog.activeSelf) {
                 StartCoroutine(ButtonsColliderState(true));
                 Adtools_3.canShowBanner = true;
@@ -1168,6 +1169,7 @@ public class ButtonManager : MonoBehaviour {
                 elementiSvi.SetActive(true);
                 moreGamesDialog.SetActive(false);
                 Adtools_3.ShowBanner();
+                StartCoroutine(ButtonsColliderState(true));
                 // Closing more-games from the final screen brings back its dialog, which
                 // dialogZadnji holds.
                 if (ZadnjiEkran.activeSelf)

@@ -198,6 +198,8 @@ public class PlayTests
         Assert.False(game.Active("MoreGames"));
         Assert.True(game.Active("MainScena/Buttons/Dole/btnHome"));
         Assert.Equal(14f, Camera.main.orthographicSize);
+        game.Do("wait 0.5"); // closed before the side buttons were switched off: they come back on
+        Assert.True(game.Get<BoxCollider>("DugmiciDesno/btnAbout").enabled);
 
         game.Do("tap btnMenu", "tap btnHome", "wait 1.1");
         Assert.Equal("Loading", Application.loadedLevelName);
@@ -273,9 +275,10 @@ public class PlayTests
         game.Do("key Escape");
         Assert.False(game.Active("ShopDialog"));
         Assert.True(game.Active("MoreGames"));
-        game.Do("key Escape");
+        game.Do("key Escape", "wait 0.5");
         Assert.False(game.Active("MoreGames"));
         Assert.True(game.Active("MainScena/Buttons/Dole/btnHome"));
+        Assert.True(game.Get<BoxCollider>("DugmiciDesno/btnAbout").enabled);
         Assert.Equal(14f, Camera.main.orthographicSize);
         Assert.Equal("ScenaPlay", Application.loadedLevelName);
 
