@@ -1646,8 +1646,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
         }
         else
         {
-            // A missing key counts as off, so this first press turns sound on; only the buttons
-            // are switched here, not the voice volumes set in Awake.
+            // A missing key counts as off, so this first press turns sound on.
             test = 0;
         }
 
@@ -1673,6 +1672,11 @@ public class GlavnaBiranje : MonoBehaviour {                                    
             soundOFF.SetActive(false);
             // set var for true
             vzv = 1;
+
+            prica1.volume = 0.9f;
+            prica2.volume = 0.9f;
+            prica3.volume = 0.9f;
+            prica4.volume = 0.9f;
         }
         // else 
         else
@@ -1683,6 +1687,11 @@ public class GlavnaBiranje : MonoBehaviour {                                    
             soundOFF.SetActive(true);
             // set var for false
             vzv = 0;
+
+            prica1.volume = 0;
+            prica2.volume = 0;
+            prica3.volume = 0;
+            prica4.volume = 0;
         }
 
         // sacuvaj kljuc

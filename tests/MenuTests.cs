@@ -194,8 +194,10 @@ public class MenuTests
         Assert.Equal(1, PlayerPrefs.GetInt("zvuk"));
         Assert.True(game.Active(Side + "btnMusic/btnMusicON"));
         Assert.True(game.Active("HomeMusic"));
+        Assert.True(Voice(game, 1).isPlaying);
         game.Do("tap btnSoundON");
         Assert.Equal(0, PlayerPrefs.GetInt("sound"));
+        Assert.Equal(0f, Voice(game, 1).volume); // Dinah's introduction goes quiet at once
         Assert.True(game.Active(Side + "btnSound/btnSoundOFF"));
         Assert.False(game.Active(Side + "btnSound/btnSoundON"));
         game.Do("tap btnSoundOFF");
@@ -223,6 +225,7 @@ public class MenuTests
         Assert.Equal(1, game.Get<AudioSource>("Sound/Click").timesPlayed);
         game.Do("call Glavni BtnK4 " + Scroll);
         Assert.Equal(new[] { false, false, false, true }, Enumerable.Range(1, 4).Select(i => Voice(game, i).isPlaying));
+        Assert.Equal(0.9f, Voice(game, 4).volume); // turned on here, not only at the scene's start
     }
 
     [Fact] // job 8
