@@ -64,8 +64,9 @@ public class UcitajSaServera : MonoBehaviour
                 xmlDocLoc = new XmlDocument();
                 // With a null resolver, external entities and DTDs in the file are never fetched.
                 xmlDocLoc.XmlResolver = null;
-                xmlDocLoc.LoadXml(sr.ReadToEnd());
+                string sadrzaj = sr.ReadToEnd();
                 sr.Close();
+                xmlDocLoc.LoadXml(sadrzaj);
                 ParseGameInfoLocal(xmlDocLoc.SelectNodes("draleTec/Igra"));
                 Debug.Log("LOC" + igre.Count);
             }
@@ -134,6 +135,10 @@ public class UcitajSaServera : MonoBehaviour
     {
         try
         {
+            // This swaps in the reference itself, so igre and igreWeb then point to the same
+            // dictionary. It comes first, so a failed write below still leaves the downloaded list
+            // in use.
+            igre = igreWeb;
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
             // The old file is deleted first, so a failed write leaves no cached list for the next
@@ -143,9 +148,6 @@ public class UcitajSaServera : MonoBehaviour
             xmlDocWeb.Save(xw);
             xw.Close();
             Debug.Log("ZAMENA LOKALNOG XML FAJLA");
-            // This swaps in the reference itself, so igre and igreWeb then point to the same
-            // dictionary.
-            igre = igreWeb;
             test = "\nZAMENA XML";
         }
         catch
