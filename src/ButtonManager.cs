@@ -712,7 +712,7 @@ public class ButtonManager : MonoBehaviour {
         // the button after the 14 clothing categories, and btnPoz toggles the list open and
         // closed.
         isDressUpButtons = 2;
-        dressUpTeksture[0].ResetButtons(7);
+        dressUpTeksture[redBrojLika].ResetButtons(7);
         voice.PlaySoundKlik();
         if (btnPoz) {
             SetButtonState(14);

@@ -128,7 +128,7 @@ public class PodesiMoreGamesWWW : MonoBehaviour
                         {
 
                             Application.OpenURL("https://play.google.com/store/apps/details?id=com.dorsara.fairysalondressupgames");
-                            ButtonCom.SendMessage("ButtonClick", "More games***halloweendressupgames");
+                            ButtonCom.SendMessage("ButtonClick", "More games***fairysalondressupgames");
 
                         }
 

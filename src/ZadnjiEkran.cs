@@ -316,7 +316,7 @@ public class ZadnjiEkran : MonoBehaviour
 					}
 					else if(rez1 == "btnHomeZE")
 					{
-						buttonKomunikacija.SendMessage("ButtonClick", "zadnjiekran***btnRestartZE");
+						buttonKomunikacija.SendMessage("ButtonClick", "zadnjiekran***btnHomeZE");
 						sounds.PlaySoundKlik();
 						Reset();
 						
