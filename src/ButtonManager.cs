@@ -95,7 +95,7 @@ public class ButtonManager : MonoBehaviour {
     }
 
     void Start() {
-        Glavna glavna1 = GameObject.Find("GlavnaSkripta").GetComponent<Glavna>();
+        Glavna glavna = GameObject.Find("GlavnaSkripta").GetComponent<Glavna>();
 
         //kreirano da bude onoliko koliko ima elemenata, zbog animacija
         dressUpBtnStatus = new bool[categoryHolder.childCount];
@@ -105,10 +105,10 @@ public class ButtonManager : MonoBehaviour {
         }
 
         GameObject[] likovi = new GameObject[4];
-        likovi[0] = glavna1.GetScena1();
-        likovi[1] = glavna1.GetScena2();
-        likovi[2] = glavna1.GetScena3();
-        likovi[3] = glavna1.GetScena4();
+        likovi[0] = glavna.GetScena1();
+        likovi[1] = glavna.GetScena2();
+        likovi[2] = glavna.GetScena3();
+        likovi[3] = glavna.GetScena4();
 
         #region ANIMATION
         string pathSlider = "Canvas/Panel/Scroll View/Scrollbar";
@@ -370,13 +370,13 @@ public class ButtonManager : MonoBehaviour {
     /// </summary>
     public void SoundControl() {
         int control;
-        int tt;
+        int soundTmp;
         if (PlayerPrefs.HasKey("sound"))
-            tt = PlayerPrefs.GetInt("sound");
+            soundTmp = PlayerPrefs.GetInt("sound");
         else
-            tt = 0;
+            soundTmp = 0;
 
-        if (tt == 0)
+        if (soundTmp == 0)
             sound = true;
         else
             sound = false;
@@ -596,11 +596,8 @@ public class ButtonManager : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// Despite the parameter name, true shows the lock overlay and false hides it.
-    /// </summary>
-    void ShowLocks(bool hide) {
-        katanac.gameObject.SetActive(hide);
+    void ShowLocks(bool show) {
+        katanac.gameObject.SetActive(show);
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 	private string rez = string.Empty;                                                                                                                // rez je string koji nam sluzi za raycast u slucaju da igrac klikne na dugme 
 	private int brojLikova = 4;
     private int udaljenostOdCentra = 4;
-    private bool test1 = false, test2 = true, test3 = false, test4  = false;
+    private bool canIntroduce1 = false, canIntroduce2 = true, canIntroduce3 = false, canIntroduce4  = false;
 	private bool mouseUpCharacter = false ;
 	private bool showAdds = false;
 	private bool startingSlider = true;
@@ -386,7 +386,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
         {
 
 			string ScrollPath = "Characters/Holder/ScrollRect/Scrollbar";                                                                             	// SCROLLER SWIPE MOBILE CHARACTER
-			float smootihngValue = 0;
+			float smoothingValue = 0;
 
 			// Swipes shorter than 3 pixels horizontally are treated as taps and do not start
 			// snapping.
@@ -405,14 +405,14 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 
 					if (facingRight)
 					{
-						// smootihngValue is 0, so both branches leave swipeValue equal to
+						// smoothingValue is 0, so both branches leave swipeValue equal to
 						// scroll.value and facingRight does not change the result.
-						swipeValue = scroll.value + smootihngValue;
+						swipeValue = scroll.value + smoothingValue;
 
 					}
 					else
 					{
-						swipeValue = scroll.value - smootihngValue;
+						swipeValue = scroll.value - smoothingValue;
 
 					}
 
@@ -554,8 +554,8 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 									// and the character raycaster; they come back through
 									// CloseDialogEvent or the back key, each after a delay.
 									charactersCollider.enabled = false;
-									BoxCollider[] zavadaUSceni = allButtons.GetComponentsInChildren<BoxCollider>();
-									foreach (BoxCollider item in zavadaUSceni)
+									BoxCollider[] colliders = allButtons.GetComponentsInChildren<BoxCollider>();
+									foreach (BoxCollider item in colliders)
 									{
 										item.enabled = false;
 									}
@@ -676,7 +676,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 	void StartCharacterPositions()
     {
         
-        string localzaLanguage = PlayerPrefs.GetString("jezik", "local_en");
+        string jezik = PlayerPrefs.GetString("jezik", "local_en");
         string trokolonni = "local_en, local_bl, local_cz, local_de, local_el, local_fr, local_hr, local_hu, local_nl, local_pl, local_ru, local_sr, local_sw";
         string dvekolonni = "local_ar, local_es, local_it, local_pt, local_ro, local_tr";
         string jednokolona = "local_in, local_ko, local_ms, local_th, local_vi, local_zh";
@@ -696,7 +696,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
         // the four slots each character takes: with three columns the order is unchanged; two
         // columns swaps the first and third; one column also moves the fourth character to the
         // left end.
-        if (trokolonni.Contains(localzaLanguage))
+        if (trokolonni.Contains(jezik))
         {
             likovi[0].transform.localPosition =new Vector3(likoviPozicija[0], 0, 0);                                                                    
 
@@ -706,7 +706,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
             
             likovi[3].transform.localPosition = new Vector3(likoviPozicija[3], 0, 0);
         }
-        else if (dvekolonni.Contains(localzaLanguage))
+        else if (dvekolonni.Contains(jezik))
         {
             likovi[0].transform.localPosition = new Vector3(likoviPozicija[2], 0, 0);                                                                    
             
@@ -716,7 +716,7 @@ public class GlavnaBiranje : MonoBehaviour {                                    
             
             likovi[3].transform.localPosition = new Vector3(likoviPozicija[3], 0, 0);
         }
-        else if (jednokolona.Contains(localzaLanguage))
+        else if (jednokolona.Contains(jezik))
         {
 
             likovi[0].transform.localPosition = new Vector3(likoviPozicija[2], 0, 0);                                                                   
@@ -864,8 +864,8 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 	private IEnumerator ButtonsColliderState(bool active)
 	{
 		yield return new WaitForSeconds (0.3f);
-		BoxCollider[] zavadaUSceni = allButtons.GetComponentsInChildren<BoxCollider>();
-		foreach (BoxCollider item in zavadaUSceni)
+		BoxCollider[] colliders = allButtons.GetComponentsInChildren<BoxCollider>();
+		foreach (BoxCollider item in colliders)
 		{
 			item.enabled = active;
 		}
@@ -981,14 +981,14 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 
         string audioPath = "Characters/Holder/ScrollRect/Holder/Button1";
         GameObject talk1 = GameObject.Find(audioPath);
-        AudioSource audioSourceAria = GameObject.Find(audioPath).GetComponent<AudioSource>();
+        AudioSource audioSourceDinah = GameObject.Find(audioPath).GetComponent<AudioSource>();
         if (talk1)
         {
             if (mySound == 1)
             {
                 // Waits for the voice clip minus half a second before going on; this wait is
                 // skipped when sound is off.
-                yield return new WaitForSeconds(audioSourceAria.clip.length - 0.5f);
+                yield return new WaitForSeconds(audioSourceDinah.clip.length - 0.5f);
                 
             }
         }
@@ -1104,12 +1104,12 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 
 		string audioPath = "Characters/Holder/ScrollRect/Holder/Button3";
 		GameObject talk3 = GameObject.Find(audioPath);
-		AudioSource audioSourceAria = GameObject.Find(audioPath).GetComponent<AudioSource>();
+		AudioSource audioSourcePhilip = GameObject.Find(audioPath).GetComponent<AudioSource>();
 		if (talk3)
 		{
 			if (mySound == 1)
 			{
-				yield return new WaitForSeconds(audioSourceAria.clip.length - 0.5f);
+				yield return new WaitForSeconds(audioSourcePhilip.clip.length - 0.5f);
 			}
 		}
 		else
@@ -1141,12 +1141,12 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 
 		string audioPath = "Characters/Holder/ScrollRect/Holder/Button4";
 		GameObject talk4 = GameObject.Find(audioPath);
-		AudioSource audioSourceAria = GameObject.Find(audioPath).GetComponent<AudioSource>();
+		AudioSource audioSourceCharacter4 = GameObject.Find(audioPath).GetComponent<AudioSource>();
 		if (talk4)
 		{
 			if (mySound == 1)
 			{
-				yield return new WaitForSeconds(audioSourceAria.clip.length - 0.5f);
+				yield return new WaitForSeconds(audioSourceCharacter4.clip.length - 0.5f);
 			}
 		}
 		else
@@ -1485,21 +1485,21 @@ public class GlavnaBiranje : MonoBehaviour {                                    
             images[i] = GameObject.Find(Lik);
         }
 
-        // The test flags let each stop fire once until a neighbouring stop is reached, so its dot
-        // change and voice stops do not repeat every frame while the value sits in a band. test2
-        // starts true, which covers the first move from the start stop.
+        // The canIntroduce flags let each stop fire once until a neighbouring stop is reached, so
+        // its dot change and voice stops do not repeat every frame while the value sits in a band.
+        // canIntroduce2 starts true, which covers the first move from the start stop.
         if (!startingSlider)
         {
 
         // IF uslovi za pozicije likova 
-        if (v >= 0 && v < 0.15 && test1)
+        if (v >= 0 && v < 0.15 && canIntroduce1)
         {
             soundHome.StopIntroduceCharacter2();
             StartCoroutine(IntroduceDinah());
 
             
-            test1 = false;
-            test2 = true;
+            canIntroduce1 = false;
+            canIntroduce2 = true;
 
                 for (int i = 0; i < 4; i++)
                 {
@@ -1515,16 +1515,16 @@ public class GlavnaBiranje : MonoBehaviour {                                    
                 }
 
         }
-        else if (v > 0.3 && v < 0.35 && test2)
+        else if (v > 0.3 && v < 0.35 && canIntroduce2)
         {
             soundHome.StopIntroduceCharacter3();
             soundHome.StopIntroduceCharacter1();
             StartCoroutine(IntroduceAria());
 
             
-            test2 = false;
-            test1 = true;
-            test3 = true;
+            canIntroduce2 = false;
+            canIntroduce1 = true;
+            canIntroduce3 = true;
 
                 for (int i = 0; i < 4; i++)
                 {
@@ -1539,15 +1539,15 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 
                 }
         }
-        else if (v > 0.6 && v < 0.7 && test3)
+        else if (v > 0.6 && v < 0.7 && canIntroduce3)
         {
             soundHome.StopIntroduceCharacter2();
 			soundHome.StopIntroduceCharacter4();
             StartCoroutine(IntroducePhilip());
 
-            test3 = false;
-            test2 = true;
-            test4 = true;
+            canIntroduce3 = false;
+            canIntroduce2 = true;
+            canIntroduce4 = true;
 
                 for (int i = 0; i < 4; i++)
                 {
@@ -1562,13 +1562,13 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 
                 }
         }
-        else if (v > 0.8 && v <= 1 && test4)
+        else if (v > 0.8 && v <= 1 && canIntroduce4)
         {
 			soundHome.StopIntroduceCharacter3();
             StartCoroutine(IntroduceCharacter4());
 
-            test4 = false;
-            test3 = true;
+            canIntroduce4 = false;
+            canIntroduce3 = true;
 
                 for (int i = 0; i < 4; i++)
                 {
@@ -1593,18 +1593,18 @@ public class GlavnaBiranje : MonoBehaviour {                                    
     {
         // kontrola zvuka
         int vz;
-        int test;
+        int zvukTmp;
         if (PlayerPrefs.HasKey("zvuk"))
         {
-            test = PlayerPrefs.GetInt("zvuk");
+            zvukTmp = PlayerPrefs.GetInt("zvuk");
         }
         else
         {
-            test = 0;
+            zvukTmp = 0;
         }
         // Flips the stored setting: a stored 0, or a missing key, turns music on and saves 1;
         // anything else turns it off and saves 0.
-        if (test == 0)
+        if (zvukTmp == 0)
         {
             musicTest = true;
         }
@@ -1637,21 +1637,21 @@ public class GlavnaBiranje : MonoBehaviour {                                    
     {
         //  if there is a key
         int vzv;
-        int test;
+        int soundTmp;
 
         if (PlayerPrefs.HasKey("sound"))
         {
             // get key
-            test = PlayerPrefs.GetInt("sound");
+            soundTmp = PlayerPrefs.GetInt("sound");
         }
         else
         {
             // A missing key counts as off, so this first press turns sound on.
-            test = 0;
+            soundTmp = 0;
         }
 
-        // if test getting true 
-        if (test == 0)
+        // if soundTmp getting true
+        if (soundTmp == 0)
         {
             // sound test
             soundTest = true;

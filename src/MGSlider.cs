@@ -142,11 +142,11 @@ public class MGSlider : MonoBehaviour
 		{
 			
 			
-			float destX = (Camera.main.ScreenToWorldPoint(Input.mousePosition)).y - contMouseClick.y;
-			distance = Mathf.Abs(destX);
+			float destY = (Camera.main.ScreenToWorldPoint(Input.mousePosition)).y - contMouseClick.y;
+			distance = Mathf.Abs(destY);
 			
 			
-			float y = contMouseClickPos.y + destX;
+			float y = contMouseClickPos.y + destY;
 			
 			if(y>PodesiMoreGamesWWW.pomRangeY)
 				y = PodesiMoreGamesWWW.pomRangeY;

@@ -259,7 +259,7 @@ public class PodesiMoreGamesWWW : MonoBehaviour
             BoxCollider bx = slika.GetComponent<BoxCollider>();
             try
             {
-                var texture2 = new Texture2D(1, 1);
+                var texture = new Texture2D(1, 1);
 
                 // Image names come from the server XML. A name that resolves outside the cache
                 // folder is rejected, and the banner is left without a picture.
@@ -267,16 +267,16 @@ public class PodesiMoreGamesWWW : MonoBehaviour
                 {
                     throw new IOException("Invalid image path: " + ip.Slika);
                 }
-                FileStream fsSource2 = new FileStream(UcitajSaServera.moreGamesDataPath + ip.Slika, FileMode.Open, FileAccess.Read);
-                byte[] data2 = new byte[fsSource2.Length];
-                fsSource2.Read(data2, 0, (int)fsSource2.Length);
-                texture2.LoadImage(data2);
-                fsSource2.Close();
+                FileStream fsSource = new FileStream(UcitajSaServera.moreGamesDataPath + ip.Slika, FileMode.Open, FileAccess.Read);
+                byte[] data = new byte[fsSource.Length];
+                fsSource.Read(data, 0, (int)fsSource.Length);
+                texture.LoadImage(data);
+                fsSource.Close();
 
-                Sprite dugme2 = Sprite.Create(texture2, new Rect(0, 0, texture2.width, texture2.height), new Vector2(1, 1));
-                slika.transform.Find("slika").GetComponent<SpriteRenderer>().sprite = dugme2;
-                bx.center = dugme2.bounds.center;
-                bx.size = dugme2.bounds.size;
+                Sprite dugme = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(1, 1));
+                slika.transform.Find("slika").GetComponent<SpriteRenderer>().sprite = dugme;
+                bx.center = dugme.bounds.center;
+                bx.size = dugme.bounds.size;
             }
             catch { }
             // The counter advances for every banner, so a failed image keeps its own name.

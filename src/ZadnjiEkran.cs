@@ -448,7 +448,7 @@ public class ZadnjiEkran : MonoBehaviour
 		// H=1920, h=270: 960-135-825=0. A full-width watermark also starts at column 0.
 		int offsetY = -((newTex.height - watermark.height) / 2);
 		Color[] s = screen.GetPixels();
-		Color[] test = watermark.GetPixels();
+		Color[] watermarkPixels = watermark.GetPixels();
 
 		Color darken = new Color(0.3f, 0.3f, 0.3f, 1f);
 		for (int i = 0; i < watermark.height; i++) {
@@ -456,10 +456,10 @@ public class ZadnjiEkran : MonoBehaviour
 
 				// Partly transparent watermark pixels add 0.3 to the screen pixel's channels.
 				// Opaque ones replace it.
-				if(test[j + i*watermark.width].a <1){
+				if(watermarkPixels[j + i*watermark.width].a <1){
 					s[newTex.width / 2 - watermark.width / 2 + offsetX + j + newTex.width * (newTex.height / 2 - watermark.height/2 + offsetY + i) ] = darken + s[newTex.width / 2 - watermark.width / 2 + offsetX + j + newTex.width * (newTex.height / 2 - watermark.height/2 + offsetY + i) ];
 				}else{
-					s[newTex.width / 2 - watermark.width / 2 + offsetX + j + newTex.width * (newTex.height / 2 - watermark.height/2 + offsetY + i) ] = test[j + i*watermark.width ];
+					s[newTex.width / 2 - watermark.width / 2 + offsetX + j + newTex.width * (newTex.height / 2 - watermark.height/2 + offsetY + i) ] = watermarkPixels[j + i*watermark.width ];
 				}
 			}
 		}
