@@ -304,8 +304,7 @@ public class ButtonManager : MonoBehaviour {
     }
 
     public void btnFacebook() {
-        string FBLink = GlavnaBiranje.linkFB;
-        komunikacija.SendMessage("FaceLike", FBLink);
+        komunikacija.SendMessage("FaceLike", GlavnaBiranje.linkFB);
         buttonKomunikacija.SendMessage("ButtonClick", "about***linkFacebook");
     }
 
@@ -944,9 +943,9 @@ public class ButtonManager : MonoBehaviour {
         // not shuffled.
         for (int i = 0; i < categoryHolder.childCount - 3; i++) {
             if (itemsScript.IsUnlocked(redBrojLika, i))
-                random[i] = (Random.Range(1, elementi.childCount));
+                random[i] = Random.Range(1, elementi.childCount);
             else
-                random[i] = (Random.Range(1, 4));
+                random[i] = Random.Range(1, 4);
         }
 
         for (int i = 0; i < categoryHolder.childCount - 3; i++) {
@@ -1001,7 +1000,7 @@ public class ButtonManager : MonoBehaviour {
         Ray rcast = Camera.main.ScreenPointToRay(tach + Vector3.forward * 4.71f);
 
         if (Physics.Raycast(rcast, out hit, 30f)) {
-            return (hit.transform.name);
+            return hit.transform.name;
         }
 
         return string.Empty;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Diagnostics;
-using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Loops a four-frame hair animation for the selected character at a random fast or slow tempo

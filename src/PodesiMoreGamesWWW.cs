@@ -243,7 +243,7 @@ public class PodesiMoreGamesWWW : MonoBehaviour
             GameObject slika = (GameObject)Instantiate(bannerPrefab);
             // The name doubles as the raycast key Update matches on. It starts at 4 so it does not
             // clash with the fixed test1..test3 banners.
-            slika.name = (br_banner).ToString();
+            slika.name = br_banner.ToString();
             IgraPodaci ip = slika.GetComponent<IgraPodaci>();
             ip.Adresa = item.Value.Adresa;
             ip.Slika = item.Value.Slika;

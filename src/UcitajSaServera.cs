@@ -83,7 +83,7 @@ public class UcitajSaServera : MonoBehaviour
             {
                 bPostojiLokalniXML = false;
                 bDopuniListuSlika = true;
-                DirectoryInfo di = Directory.CreateDirectory(moreGamesDataPath);
+                Directory.CreateDirectory(moreGamesDataPath);
             }
             catch
             {

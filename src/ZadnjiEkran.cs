@@ -235,10 +235,7 @@ public class ZadnjiEkran : MonoBehaviour
 			
 			picExport.LoadImage(filedata);
 			
-			int imageWidth = picExport.width;
-			int imageHeight = picExport.height;
-			
-			float aspectRatioImage = (float)imageWidth / (float)imageHeight;
+			float aspectRatioImage = (float)picExport.width / picExport.height;
 			// The plane height is fixed at 14 and its width follows the image. The frame is 3
 			// wider and 2 taller. For example, 720x1280 gives a plane of 7.875x14 and a frame of
 			// 10.875x16.
@@ -417,7 +414,7 @@ public class ZadnjiEkran : MonoBehaviour
 	{
 		// The watermark is scaled to the screen width, keeping its aspect. For example, 512x128 at
 		// width 1080 becomes 1080x270.
-		float res = (float)watermark.height/(float)watermark.width;
+		float res = (float)watermark.height/watermark.width;
 		float newHeight = res * newWidth;
 		if(watermark.width != newWidth){
 			TextureScale.Bilinear (watermark,newWidth, (int)newHeight);
