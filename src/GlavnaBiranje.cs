@@ -681,10 +681,10 @@ public class GlavnaBiranje : MonoBehaviour {                                    
         string dvekolonni = "local_ar, local_es, local_it, local_pt, local_ro, local_tr";
         string jednokolona = "local_in, local_ko, local_ms, local_th, local_vi, local_zh";
 
-        GameObject[] likovi = new GameObject[4];
+        GameObject[] likovi = new GameObject[brojLikova];
 
         string Lik = string.Empty;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < brojLikova; i++)
         {
             Lik = "Characters/Holder/ScrollRect/Holder/Button" + (i + 1).ToString();
             likovi[i] = GameObject.Find(Lik);
@@ -1478,8 +1478,8 @@ public class GlavnaBiranje : MonoBehaviour {                                    
 
         float v = scroll.value;
 
-        GameObject[] images = new GameObject[4];                                                                                                        // slike 
-        for (int i = 0; i < 4; i++)
+        GameObject[] images = new GameObject[brojLikova];                                                                                                        // slike 
+        for (int i = 0; i < brojLikova; i++)
         {
             string Lik = "Characters/Holder/ScrollRect/Holder/Image" + (i + 1).ToString();
             images[i] = GameObject.Find(Lik);
