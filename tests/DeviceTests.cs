@@ -10,7 +10,7 @@ public class DeviceTests
         void OdgledanVideo(string ima) => got = ima;
     }
 
-    [Fact] // job 20
+    [Fact]
     public void AdCallsReachTheDeviceAndAdToolsOutliveTheSplash()
     {
         using var game = new Game();
@@ -30,7 +30,7 @@ public class DeviceTests
             "ImaLiVideoReward(\"\")", "ImaLiVideoReward(\"\")", "ShowRewardVide0(\"\")" }, game.Android);
     }
 
-    [Fact] // job 20
+    [Fact]
     public void OnlyTheExactAnswerImaMeansAVideoIsReady()
     {
         using var game = new Game();
@@ -42,7 +42,7 @@ public class DeviceTests
         }
     }
 
-    [Fact] // job 20
+    [Fact]
     public void AWatchedVideoIsForwardedToTheMainCamera()
     {
         using var game = new Game();
@@ -53,7 +53,7 @@ public class DeviceTests
         Assert.True(Adtools_3.pozivZaZvezdicu);
     }
 
-    [Fact] // job 20
+    [Fact]
     public void ARunningAdBlocksTapsInMenuAndPlayScene()
     {
         using var game = new Game();
@@ -71,7 +71,7 @@ public class DeviceTests
         }
     }
 
-    [Fact] // job 21
+    [Fact]
     public void BridgeCallsHandTheirArgumentToTheDevice()
     {
         using var game = new Game();
@@ -86,7 +86,7 @@ public class DeviceTests
 
     static float Angle(Vector3 a, Vector3 b) => (float)(Math.Acos(Vector3.Dot(a.normalized, b.normalized)) * 180 / Math.PI);
 
-    [Fact] // job 22
+    [Fact]
     public void PlaySceneEffectsRunOutMoveAndOrbit()
     {
         using var game = new Game();
@@ -112,7 +112,7 @@ public class DeviceTests
         Assert.Equal(o0, orbita.position);
     }
 
-    [Fact] // job 22
+    [Fact]
     public void EmissionRestartsOneFrameLaterAndOnlyDeactivateKeepsTheEffect()
     {
         using var game = new Game();
@@ -127,7 +127,7 @@ public class DeviceTests
         Assert.True(game.Active("Efekti/Drzac"));
     }
 
-    [Fact] // job 23
+    [Fact]
     public void PlaySceneSortsLayersPinsCornersAndMovesCurtains()
     {
         using var game = new Game();

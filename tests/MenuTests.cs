@@ -16,7 +16,7 @@ public class MenuTests
     static bool CharTaps(Game g) => g.Get<GraphicRaycaster>("Characters").enabled;
     static bool Collider(Game g, string b) => g.Get<BoxCollider>("Canvas/Buttons/" + b).enabled;
 
-    [Fact] // job 2
+    [Fact]
     public void SplashAndTheDeviceBridgeStoreTheLanguage()
     {
         using var game = new Game();
@@ -27,7 +27,7 @@ public class MenuTests
         Assert.Equal("local_en", PlayerPrefs.GetString("jezik"));
     }
 
-    [Fact] // job 3
+    [Fact]
     public void LoadingScreenGoesToTheChosenCharacterThenNextTimeToTheMenu()
     {
         using var game = new Game();
@@ -52,7 +52,7 @@ public class MenuTests
         Assert.Equal("ScenaMain", Application.loadedLevelName);
     }
 
-    [Fact] // job 3
+    [Fact]
     public void LoadingBackgroundScaleFollowsTheScreenAspect()
     {
         foreach (var (w, h, s) in new[] { (720, 1000, 1.95f), (720, 1100, 1.75f), (720, 1180, 1f) })
@@ -63,7 +63,7 @@ public class MenuTests
         }
     }
 
-    [Fact] // job 4
+    [Fact]
     public void IntroSlidesTheListThenASwipeAndTheDotButtonsPickACharacter()
     {
         using var game = new Game();
@@ -91,7 +91,7 @@ public class MenuTests
         Assert.True(Dot(game, 3));
     }
 
-    [Fact] // job 4
+    [Fact]
     public void SwipeSnapsOnlyNearAStopAndTheStopSilencesItsNeighbours()
     {
         using var game = new Game();
@@ -106,7 +106,7 @@ public class MenuTests
         Assert.Equal(new[] { false, true, false, false }, Enumerable.Range(1, 4).Select(i => Voice(game, i).isPlaying));
     }
 
-    [Fact] // job 5
+    [Fact]
     public void CharacterClickOpensTheDressUpSceneWithThatCharacter()
     {
         using var game = new Game();
@@ -121,7 +121,7 @@ public class MenuTests
         Assert.False(game.Active("Scena1"));
     }
 
-    [Fact] // job 6
+    [Fact]
     public void LockedCharacterIsUnlockedOnlyByAReadyRewardVideo()
     {
         using var game = new Game();
@@ -145,7 +145,7 @@ public class MenuTests
         Assert.True(Locked(game, 2));
     }
 
-    [Fact] // job 6: the Watch button hidden by a "locked" prompt must come back
+    [Fact] // the Watch button hidden by a "locked" prompt must come back
     public void AVideoReadyAfterALockedPromptOffersTheWatchButton()
     {
         using var game = new Game();
@@ -155,7 +155,7 @@ public class MenuTests
         Assert.Equal("W a t c h  v i d e o \n a n d  u n l o c k ?", game.Get<Text>(WatchText).text);
     }
 
-    [Fact] // job 6
+    [Fact]
     public void DevicePurchasesUnlockTheirOwnCharacterAndLockAllClearsTheKeys()
     {
         using var game = new Game();
@@ -179,7 +179,7 @@ public class MenuTests
         Assert.All(new[] { 2, 3, 4 }, c => Assert.False(Locked(game, c)));
     }
 
-    [Fact] // job 7
+    [Fact]
     public void MusicAndSoundButtonsFlipTheirSettingsIconsAndClicks()
     {
         using var game = new Game();
@@ -207,7 +207,7 @@ public class MenuTests
         Assert.Equal(3, game.Get<AudioSource>("Sound/Click").timesPlayed);
     }
 
-    [Fact] // job 7
+    [Fact]
     public void WithSoundOffVoicesAndClicksStaySilent()
     {
         using var game = new Game();
@@ -228,7 +228,7 @@ public class MenuTests
         Assert.Equal(0.9f, Voice(game, 4).volume); // turned on here, not only at the scene's start
     }
 
-    [Fact] // job 8
+    [Fact]
     public void SettingsSlideTheSideButtonsAndAboutOpensAndCloses()
     {
         using var game = new Game();
@@ -253,7 +253,7 @@ public class MenuTests
         Assert.True(CharTaps(game));
     }
 
-    [Fact] // job 8
+    [Fact]
     public void BackKeyClosesOneDialogAtATimeInItsOrderThenAsksToQuit()
     {
         using var game = new Game();
@@ -275,7 +275,7 @@ public class MenuTests
         Assert.Contains("[quit]", game.Log);
     }
 
-    [Fact] // job 8
+    [Fact]
     public void RateDialogOpensOnlyAtTheThirdLaunchAfterDinahsIntroductionAndRatingClosesIt()
     {
         using (var second = new Game())
@@ -300,7 +300,7 @@ public class MenuTests
         Assert.True(CharTaps(game));
     }
 
-    [Fact] // job 8
+    [Fact]
     public void ShareAndLinkButtonsReachTheDeviceOrOpenTheirPages()
     {
         using var game = new Game();

@@ -30,7 +30,7 @@ public class MoreGamesTests
         return t;
     }
 
-    [Fact] // job 18
+    [Fact]
     public void StartDownloadsTheListAndItsImagesIntoTheCache()
     {
         using var game = new Game();
@@ -45,7 +45,7 @@ public class MoreGamesTests
             Assert.Equal(Image(Path.Combine(server, g[1])).width, Image(Path.Combine(cache, g[1])).width);
     }
 
-    [Fact] // job 18
+    [Fact]
     public void ImagesAlreadyInTheCacheAreNotDownloadedAgain()
     {
         using var game = new Game();
@@ -58,7 +58,7 @@ public class MoreGamesTests
         Assert.True(File.Exists(Path.Combine(cache, "game2.png")));
     }
 
-    [Fact] // job 18: broken, duplicate and unreachable lists are web errors
+    [Fact] // broken, duplicate and unreachable lists are web errors
     public void AWebErrorKeepsTheCachedList()
     {
         string root = Temp();
@@ -82,7 +82,7 @@ public class MoreGamesTests
         Directory.Delete(root, true);
     }
 
-    [Fact] // jobs 18, 19
+    [Fact]
     public void AnImagePathOutsideTheCacheIsNeitherDownloadedNorShown()
     {
         string dir = Temp(), server = Path.Combine(dir, "srv"), good = Path.Combine(Game.Root, "stubs", "moregames", "game1.png");
@@ -105,7 +105,7 @@ public class MoreGamesTests
         Directory.Delete(dir, true);
     }
 
-    [Fact] // job 19
+    [Fact]
     public void MoreGamesShowsABannerPerGameAndOpensItsLink()
     {
         using var game = new Game();
@@ -127,7 +127,7 @@ public class MoreGamesTests
         Assert.False(game.Active("MoreGames"));
     }
 
-    [Fact] // job 19
+    [Fact]
     public void DraggingABannerScrollsWithoutOpeningItAndTheSliderMovesTheList()
     {
         using var game = new Game();
@@ -144,7 +144,7 @@ public class MoreGamesTests
         Assert.Equal(PodesiMoreGamesWWW.pomRangeY * (s.MaxPosY - y) / (s.MaxPosY - s.MinPosY) / 2 + 1.5f, list.localPosition.y, 3);
     }
 
-    [Theory] // job 19
+    [Theory]
     [InlineData(768, 1024, 7.2f)]
     [InlineData(720, 1080, 8.1f)]
     [InlineData(600, 1000, 6f)]

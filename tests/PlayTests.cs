@@ -17,7 +17,7 @@ public class PlayTests
     // Lock i is expected where lockedItems lists item i+1 of that category for the character.
     static bool[] Listed(int lik, int cat) => Enumerable.Range(0, 6).Select(i => ButtonManager.lockedItems.Contains("*L" + lik + "K" + cat + "E" + (i + 1).ToString("00") + "*")).ToArray();
 
-    [Fact] // 9
+    [Fact]
     public void SceneStartShowsChosenCharacterWithAnimatedHairFirstBackgroundAndSlidesCategoriesIn()
     {
         using var game = new Game();
@@ -38,7 +38,7 @@ public class PlayTests
         Assert.Empty(Engine.errors);
     }
 
-    [Fact] // 10
+    [Fact]
     public void CategoryClickOpensItsIconsLocksAndHighlight()
     {
         using var game = new Game();
@@ -52,7 +52,7 @@ public class PlayTests
         Assert.Equal("normal", Img(game, "CategoryHolder/Button1"));
     }
 
-    [Fact] // 10
+    [Fact]
     public void CategoryClosesOnSecondClickSwitchesOnOtherAndHidesAfterFiveSecondsUnlessItemPicked()
     {
         using var game = new Game();
@@ -76,7 +76,7 @@ public class PlayTests
         Assert.Equal("active", Img(game, "CategoryHolder/Button2"));
     }
 
-    [Fact] // 11
+    [Fact]
     public void ElementClickPutsNextItemOnCharacterPlaysTheEffectThereAndReportsIt()
     {
         using var game = new Game();
@@ -90,7 +90,7 @@ public class PlayTests
         Assert.Equal("Odeca/Dinah/Haljine/3", Res(game, "Scena1/Character1/Haljine"));
     }
 
-    [Fact] // 12
+    [Fact]
     public void BackgroundListElementClickAndPozButtonsChangeBackground()
     {
         using var game = new Game();
@@ -107,7 +107,7 @@ public class PlayTests
         Assert.Equal("Pozadine/2", Res(game, "Pozadina"));
     }
 
-    [Fact] // 12
+    [Fact]
     public void PozadinaButtonWorksOnlyWithRightMenuOut()
     {
         using var game = new Game();
@@ -136,7 +136,7 @@ public class PlayTests
         Assert.Null(Res(game, "Scena1/Character1/Ogrlice"));
     }
 
-    [Fact] // 13
+    [Fact]
     public void ShuffleDressesShuffledCategoriesLockedOnesOnlyFirstThreeAndChangesBackground()
     {
         using var game = new Game();
@@ -152,7 +152,7 @@ public class PlayTests
         }
     }
 
-    [Fact] // 14
+    [Fact]
     public void UnlockAllBuysOpenCategoryOnlyWithVideoReady()
     {
         using var game = new Game();
@@ -175,7 +175,7 @@ public class PlayTests
         Assert.DoesNotContain(true, LockState(game));
     }
 
-    [Fact] // 15
+    [Fact]
     public void PlaySceneButtonsOpenAndCloseDialogsAndHomeGoesThroughLoading()
     {
         using var game = new Game();
@@ -208,7 +208,7 @@ public class PlayTests
         Assert.Equal("ScenaMain", Application.loadedLevelName);
     }
 
-    [Fact] // 15
+    [Fact]
     public void TapOnTheCharacterMakesHerTalkOnlyWithSoundOn()
     {
         using var game = new Game();
@@ -221,7 +221,7 @@ public class PlayTests
         Assert.Equal(1, voice.timesPlayed);
     }
 
-    [Fact] // 15
+    [Fact]
     public void AboutOpensAgainAfterClosingItWithItsButton()
     {
         using var game = new Game();
@@ -229,7 +229,7 @@ public class PlayTests
         Assert.True(game.Active("AboutDialog"));
     }
 
-    [Fact] // 15
+    [Fact]
     public void MusicAndSoundTogglesFlipPrefsAndIconsAndClicksSoundOnlyWhenOn()
     {
         using var game = new Game();
@@ -257,7 +257,7 @@ public class PlayTests
         Assert.Equal(1, game.Get<AudioSource>("Voice/KlikShuffle").timesPlayed);
     }
 
-    [Fact] // 15
+    [Fact]
     public void BackKeyClosesTopLayerInOrderThenGoesToMainMenu()
     {
         using var game = new Game();
@@ -288,7 +288,7 @@ public class PlayTests
         Assert.Equal("ScenaMain", Application.loadedLevelName);
     }
 
-    [Fact] // 16
+    [Fact]
     public void LoadPhotoShowsImagePickedOnDeviceAndBackKeyDoesNothing()
     {
         using var game = new Game();
@@ -315,7 +315,7 @@ public class PlayTests
         Assert.True(game.Active("MenuSlikanje"));
     }
 
-    [Fact] // 16
+    [Fact]
     public void TakePhotoOpensPhotoSessionAndCloseMenuChooseRestoresButtons()
     {
         using var game = new Game();
@@ -348,7 +348,7 @@ public class PlayTests
         Assert.Equal(0.5f, px[(h - 1) * w].r, 2);
     }
 
-    [Fact] // 17
+    [Fact]
     public void SaveCapturesWatermarkedPhotoShowsItAndHandsItToTheDevice()
     {
         using var game = new Game();
@@ -376,7 +376,7 @@ public class PlayTests
         Assert.Equal(new Vector3(0, -25, -3), game.Obj("MainScena/Buttons").transform.localPosition);
     }
 
-    [Fact] // 17
+    [Fact]
     public void FinishSkipsExistingPhotoNumbersAndBackKeyAndHomeRestoreTheScene()
     {
         using var game = new Game();
