@@ -160,12 +160,12 @@ public class MGSlider : MonoBehaviour
 			
 			// With pomRangeY zero this gives infinity or NaN; infinities are clamped, NaN passes
 			// both checks.
-			float pDvaS  = mg_holder.localPosition.y/PodesiMoreGamesWWW.pomRangeY;
-			if(pDvaS > 1)
-				pDvaS = 1;
-			if(pDvaS<0)
-				pDvaS =0;
-			SliderVal = pDvaS;
+			float fraction = mg_holder.localPosition.y/PodesiMoreGamesWWW.pomRangeY;
+			if(fraction > 1)
+				fraction = 1;
+			if(fraction<0)
+				fraction =0;
+			SliderVal = fraction;
 			if(PodesiMoreGamesWWW.pomRangeY>0)
 			{
 				mg_holder.localPosition = new Vector3(1.2f, PodesiMoreGamesWWW.pomRangeY*_SliderVal, -3);
